@@ -1,0 +1,61 @@
+using System.Net;
+using Xunit;
+
+namespace BrowserClientWeb.Tests
+{
+	/// <summary>
+	/// Job 1: signing in. This site never gets a user, so the built-in name stays valid.
+	/// </summary>
+	public class SignInTests : IClassFixture<Site>
+	{
+		private readonly Site m_site;
+
+		public SignInTests(Site site)
+		{
+			m_site = site;
+		}
+
+		[Fact]
+		public void BuiltInNameSignsInAndWrongPasswordIsRefused()
+		{
+			Client client = new Client(m_site);
+			Assert.Null(client.SignIn("BrowserClient", "wrong"));
+			Assert.Contains("Invalid user name or password", client.Page);
+
+			Assert.Equal("/Default.aspx", client.SignIn("BrowserClient", "BrowserClient"));
+			Assert.Equal(HttpStatusCode.OK, client.Get("/Default.aspx").StatusCode);
+			Assert.Contains("Welcome, <b>BrowserClient</b>", client.Page);
+		}
+
+		[Fact]
+		public void SignInGoesToThePageAsked()
+		{
+			Client client = new Client(m_site);
+			Assert.Equal("/Login.aspx?ReturnUrl=%2fChangePassword.aspx", client.Get("/ChangePassword.aspx").Headers.Location.OriginalString);
+			Assert.Equal("/ChangePassword.aspx", client.SignIn("BrowserClient", "BrowserClient", "/ChangePassword.aspx"));
+		}
+
+		[Fact]
+		public void BuiltInNameOnlyWhileNoUsersExist()
+		{
+			string sApp = Site.NewAppDir();
+			Assert.True(new BCUsers(sApp).ValidateUser("BrowserClient", "BrowserClient", "/admin/EditUser.aspx"));
+			new BCUsers(sApp).SetUser("ann", "annpw", 1);
+			Assert.False(new BCUsers(sApp).ValidateUser("BrowserClient", "BrowserClient", ""));
+		}
+
+		[Fact]
+		public void StoredHashAndRoleAreChecked()
+		{
+			string sApp = Site.NewAppDir();
+			new BCUsers(sApp).SetUser("ann", "annpw", 1);
+			new BCUsers(sApp).SetUser("root", "rootpw", 2);
+			BCUsers users = new BCUsers(sApp);
+			Assert.True(users.ValidateUser("ann", "annpw", "/Default.aspx"));
+			Assert.False(users.ValidateUser("ann", "other", "/Default.aspx"));
+			Assert.False(users.ValidateUser("nobody", "annpw", "/Default.aspx"));
+			Assert.False(users.ValidateUser("ann", "annpw", "/admin/EditUser.aspx"));
+			Assert.True(users.ValidateUser("root", "rootpw", "/admin/EditUser.aspx"));
+		}
+	}
+}
