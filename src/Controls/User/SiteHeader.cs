@@ -65,7 +65,7 @@ namespace BrowserClientWeb.Controls.User
 			// page under the site base URL.
 			FormsAuthentication.SignOut();
 
-			Response.Redirect(PageBase.UrlBase + "/login.aspx");
+			Response.Redirect(PageBase.UrlBase + "/Login.aspx");
 		}
 	}
 }
