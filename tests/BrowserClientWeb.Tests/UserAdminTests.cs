@@ -1,0 +1,156 @@
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using Xunit;
+
+namespace BrowserClientWeb.Tests
+{
+	/// <summary>
+	/// Jobs 7 to 10: adding, editing and deleting users, and assigning instruments to them.
+	/// </summary>
+	public class UserAdminTests : IClassFixture<Site>
+	{
+		private readonly Site m_site;
+		private Client m_admin;
+
+		public UserAdminTests(Site site)
+		{
+			m_site = site;
+			m_site.AddUser("admin", "adminpw", 2);
+		}
+
+		/// <summary>
+		/// Signs an administrator in; a new session reads the users and instruments written before it.
+		/// </summary>
+		private void SignInAdmin()
+		{
+			m_admin = new Client(m_site);
+			m_admin.SignIn("admin", "adminpw");
+		}
+
+		[Fact]
+		public void AddUserRefusesTakenAndPredefinedNames()
+		{
+			SignInAdmin();
+			m_admin.Get("/admin/adduser.aspx");
+			m_admin.PostBack("/admin/adduser.aspx", "", "txtUserName", "newbie", "txtPassword", "newpw", "cbRole", "1", "pbSubmit", "Add user");
+			Assert.Equal("User newbie added successfully.", m_admin.Label("lblStatus"));
+			Assert.Equal("/Default.aspx", new Client(m_site).SignIn("newbie", "newpw"));
+
+			m_admin.PostBack("/admin/adduser.aspx", "", "txtUserName", "newbie", "txtPassword", "pw", "cbRole", "1", "pbSubmit", "Add user");
+			Assert.Contains("The user name already exists", m_admin.Page);
+			m_admin.PostBack("/admin/adduser.aspx", "", "txtUserName", "BrowserClient", "txtPassword", "pw", "cbRole", "2", "pbSubmit", "Add user");
+			Assert.Equal("Cannot add predefined user BrowserClient", m_admin.Label("lblStatus"));
+		}
+
+		[Fact]
+		public void EditUserSavesPasswordAndRole()
+		{
+			m_site.AddUser("edith", "edithpw", 1);
+			SignInAdmin();
+			m_admin.Get("/admin/EditUser.aspx");
+			m_admin.PostBack("/admin/EditUser.aspx", m_admin.RowLink("edith", "Select"));
+			Assert.Contains("value=\"edith\"", m_admin.Page);
+			Assert.Contains("<option selected=\"selected\" value=\"1\">", m_admin.Page);
+			m_admin.PostBack("/admin/EditUser.aspx", "", "txtPassword", "edithnew", "cbRole", "2", "cmdUpdate", "Update");
+			Assert.Contains("<td>edith</td><td>administrator</td>", m_admin.Page);
+
+			Client client = new Client(m_site);
+			Assert.Null(client.SignIn("edith", "edithpw"));
+			Assert.Equal("/admin/EditUser.aspx", client.SignIn("edith", "edithnew", "/admin/EditUser.aspx"));
+			Assert.Equal(HttpStatusCode.OK, client.Get("/admin/EditUser.aspx").StatusCode);
+		}
+
+		[Fact]
+		public void DeleteUserAfterConfirming()
+		{
+			m_site.AddUser("dora", "dorapw", 1);
+			File.WriteAllText(m_site.ConfigFile("Instruments-dora.xml"), "<instruments />");
+			SignInAdmin();
+			m_admin.Get("/admin/DeleteUser.aspx");
+			m_admin.PostBack("/admin/DeleteUser.aspx", m_admin.RowLink("dora", "Select"));
+			Assert.Equal("Are you sure you would like to delete user dora?", m_admin.Label("lblConfirm"));
+			Assert.Equal(HttpStatusCode.Found, m_admin.PostBack("/admin/DeleteUser.aspx", "", "cmdYes", "Yes").StatusCode);
+			Assert.DoesNotContain("\"dora\"", File.ReadAllText(m_site.ConfigFile("Users.xml")));
+			Assert.False(File.Exists(m_site.ConfigFile("Instruments-dora.xml")));
+
+			m_admin.Get("/admin/DeleteUser.aspx");
+			m_admin.PostBack("/admin/DeleteUser.aspx", m_admin.RowLink("admin", "Select"));
+			m_admin.PostBack("/admin/DeleteUser.aspx", "", "cmdYes", "Yes");
+			Assert.Equal("Cannot delete the logged on user admin", m_admin.Label("lblStatus"));
+			Assert.Contains("\"admin\"", File.ReadAllText(m_site.ConfigFile("Users.xml")));
+		}
+
+		[Fact]
+		public void AssignInstrumentsFromTheUserGrid()
+		{
+			BCInstruments instruments = new BCInstruments(m_site.SiteDir);
+			instruments.SetInstrument("Scope A", "a.local", 5000, 5001);
+			instruments.SetInstrument("Scope B", "b.local", 6000, 6001);
+			instruments.SetInstrument("Scope C", "c.local", 7000, 7001);
+			m_site.AddUser("sam", "sampw", 1);
+
+			SignInAdmin();
+			m_admin.Get("/admin/EditUser.aspx");
+			m_admin.PostBack("/admin/EditUser.aspx", m_admin.RowLink("sam", "Instruments"));
+			m_admin.Get("/admin/SelectUserInstrument.aspx");
+			Assert.Equal("Select Instruments For User sam", m_admin.Label("lblTitle"));
+			string sBoxA = Checkbox("Scope A"), sBoxC = Checkbox("Scope C");
+			HttpResponseMessage response = m_admin.PostBack("/admin/SelectUserInstrument.aspx", "", sBoxA, "on", sBoxC, "on", "cmdSave", "Save");
+			Assert.Equal("/admin/EditUser.aspx", response.Headers.Location.OriginalString);
+			Assert.Equal(new[] { "Scope A", "Scope C" }, Names(new BCUserInstruments(m_site.SiteDir, "sam")));
+			Assert.Contains("<name>Scope C</name>\n<connection>c.local</connection>\n<port>7000</port>\n<liveport>7001</liveport>",
+				File.ReadAllText(m_site.ConfigFile("Instruments-sam.xml")));
+
+			m_admin.Get("/admin/SelectUserInstrument.aspx");
+			Assert.Contains("checked=\"checked\"", m_admin.Row("Scope A"));
+			m_admin.PostBack("/admin/SelectUserInstrument.aspx", "", sBoxC, "on", "cmdSave", "Save");
+			Assert.Equal(new[] { "Scope C" }, Names(new BCUserInstruments(m_site.SiteDir, "sam")));
+		}
+
+		[Fact]
+		public void DeleteUserRemovesTheUserAndTheirFile()
+		{
+			string sApp = Site.NewAppDir();
+			new BCUsers(sApp).SetUser("ann", "pw", 1);
+			new BCUsers(sApp).SetUser("bea", "pw", 1);
+			File.WriteAllText(sApp + "Config/Instruments-ann.xml", "<instruments />");
+			BCUsers users = new BCUsers(sApp);
+			Assert.True(users.DeleteUser("ann"));
+			Assert.False(users.DeleteUser("nobody"));
+			Assert.False(File.Exists(sApp + "Config/Instruments-ann.xml"));
+			Assert.Equal(-1, new BCUsers(sApp).FindUser("ann"));
+			Assert.Equal(0, new BCUsers(sApp).FindUser("bea"));
+		}
+
+		[Fact]
+		public void UserFileIsMatchedToTheSharedListByName()
+		{
+			string sApp = Site.NewAppDir();
+			new BCInstruments(sApp).SetInstrument("Scope", "new.local", 5000, 5001);
+			new BCInstruments(sApp).SetInstrument("Meter", "meter.local", 6000, 6001);
+			File.WriteAllText(sApp + "Config/Instruments-ann.xml", "<instruments><instrument><name>Scope</name><connection>old.local</connection>"
+				+ "<port>1</port><liveport>2</liveport></instrument><instrument><name>Gone</name><connection>x</connection>"
+				+ "<port>1</port><liveport>2</liveport></instrument><instrument><name>meter</name><connection>x</connection>"
+				+ "<port>1</port><liveport>2</liveport></instrument></instruments>");
+			BCUserInstruments uis = new BCUserInstruments(sApp, "ann");
+			Assert.Equal(new[] { "Scope" }, Names(uis));
+			Assert.Equal("new.local", uis.GetInstrument(0).Address);
+			Assert.False(uis.GetInstrument(1).Selected);
+		}
+
+		private string Checkbox(string sInstrument)
+		{
+			return System.Text.RegularExpressions.Regex.Match(m_admin.Row(sInstrument), "name=\"([^\"]*chkSelected)\"").Groups[1].Value;
+		}
+
+		private static string[] Names(BCUserInstruments uis)
+		{
+			System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+			foreach (BCUserInstrumentInfo info in uis.GetInstrumentList())
+				if (info.Selected)
+					names.Add(info.Name);
+			return names.ToArray();
+		}
+	}
+}
