@@ -10,21 +10,11 @@ namespace BrowserClientWeb.Tests
 	public class InstrumentAdminTests : IClassFixture<Site>
 	{
 		private readonly Site m_site;
-		private Client m_admin;
 
 		public InstrumentAdminTests(Site site)
 		{
 			m_site = site;
 			m_site.AddUser("admin", "adminpw", 2);
-		}
-
-		/// <summary>
-		/// Signs an administrator in; a new session reads the users and instruments written before it.
-		/// </summary>
-		private void SignInAdmin()
-		{
-			m_admin = new Client(m_site);
-			m_admin.SignIn("admin", "adminpw");
 		}
 
 		/// <summary>
@@ -39,16 +29,16 @@ namespace BrowserClientWeb.Tests
 		[Fact]
 		public void AddInstrumentChecksItsFields()
 		{
-			SignInAdmin();
-			m_admin.Get("/admin/AddInstrument.aspx");
-			m_admin.PostBack("/admin/AddInstrument.aspx", "", "txtName", "Analyzer", "txtAddress", "an.local", "txtPort", "4000", "txtLivePort", "4001", "cmdUpdate", "Add instrument");
-			Assert.Equal("Instrument Analyzer added successfully.", m_admin.Label("lblStatus"));
+			Client admin = m_site.SignedIn("admin", "adminpw");
+			admin.Get("/admin/AddInstrument.aspx");
+			admin.PostBack("/admin/AddInstrument.aspx", "", "txtName", "Analyzer", "txtAddress", "an.local", "txtPort", "4000", "txtLivePort", "4001", "cmdUpdate", "Add instrument");
+			Assert.Equal("Instrument Analyzer added successfully.", admin.Label("lblStatus"));
 			Assert.Contains("<name>Analyzer</name>\n<connection>an.local</connection>\n<port>4000</port>\n<liveport>4001</liveport>",
 				File.ReadAllText(m_site.ConfigFile("Instruments.xml")));
 
-			m_admin.PostBack("/admin/AddInstrument.aspx", "", "txtName", "Analyzer", "txtAddress", "", "txtPort", "70000", "txtLivePort", "0", "cmdUpdate", "Add instrument");
+			admin.PostBack("/admin/AddInstrument.aspx", "", "txtName", "Analyzer", "txtAddress", "", "txtPort", "70000", "txtLivePort", "0", "cmdUpdate", "Add instrument");
 			Assert.Contains("<li>The instrument name already exists</li><li>The address is required</li>"
-				+ "<li>The port must be a number from 1 to 65535</li><li>The live port must be a number from 1 to 65535</li>", m_admin.Page);
+				+ "<li>The port must be a number from 1 to 65535</li><li>The live port must be a number from 1 to 65535</li>", admin.Page);
 			string sXml = File.ReadAllText(m_site.ConfigFile("Instruments.xml"));
 			Assert.Equal(sXml.IndexOf("<name>Analyzer</name>"), sXml.LastIndexOf("<name>Analyzer</name>"));
 		}
@@ -58,13 +48,13 @@ namespace BrowserClientWeb.Tests
 		{
 			new BCInstruments(m_site.SiteDir).SetInstrument("Counter", "old.local", 3000, 3001);
 			Assign("cora", "Counter");
-			SignInAdmin();
-			m_admin.Get("/admin/EditInstrument.aspx");
-			m_admin.PostBack("/admin/EditInstrument.aspx", m_admin.RowLink("Counter", "Select"));
-			Assert.Contains("value=\"old.local\"", m_admin.Page);
-			Assert.Contains("value=\"3001\"", m_admin.Page);
-			m_admin.PostBack("/admin/EditInstrument.aspx", "", "txtAddress", "new.local", "txtPort", "3100", "txtLivePort", "3001", "cmdUpdate", "Update");
-			Assert.Contains("<td>new.local</td><td>Counter</td><td>3100</td>", m_admin.Page);
+			Client admin = m_site.SignedIn("admin", "adminpw");
+			admin.Get("/admin/EditInstrument.aspx");
+			admin.PostBack("/admin/EditInstrument.aspx", admin.RowLink("Counter", "Select"));
+			Assert.Contains("value=\"old.local\"", admin.Page);
+			Assert.Contains("value=\"3001\"", admin.Page);
+			admin.PostBack("/admin/EditInstrument.aspx", "", "txtAddress", "new.local", "txtPort", "3100", "txtLivePort", "3001", "cmdUpdate", "Update");
+			Assert.Contains("<td>new.local</td><td>Counter</td><td>3100</td>", admin.Page);
 
 			string sExpected = "<name>Counter</name>\n<connection>new.local</connection>\n<port>3100</port>\n<liveport>3001</liveport>";
 			Assert.Contains(sExpected, File.ReadAllText(m_site.ConfigFile("Instruments.xml")));
@@ -76,16 +66,16 @@ namespace BrowserClientWeb.Tests
 		{
 			new BCInstruments(m_site.SiteDir).SetInstrument("Sensor", "sensor.local", 2000, 2001);
 			Assign("dan", "Sensor");
-			SignInAdmin();
-			m_admin.Get("/admin/DeleteInstrument.aspx");
-			m_admin.PostBack("/admin/DeleteInstrument.aspx", m_admin.RowLink("Sensor", "Select"));
-			Assert.Equal("Are you sure you would like to delete instrument Sensor?", m_admin.Label("lblConfirm"));
-			Assert.Equal(HttpStatusCode.Found, m_admin.PostBack("/admin/DeleteInstrument.aspx", "", "cmdNo", "No").StatusCode);
+			Client admin = m_site.SignedIn("admin", "adminpw");
+			admin.Get("/admin/DeleteInstrument.aspx");
+			admin.PostBack("/admin/DeleteInstrument.aspx", admin.RowLink("Sensor", "Select"));
+			Assert.Equal("Are you sure you would like to delete instrument Sensor?", admin.Label("lblConfirm"));
+			Assert.Equal(HttpStatusCode.Found, admin.PostBack("/admin/DeleteInstrument.aspx", "", "cmdNo", "No").StatusCode);
 			Assert.True(new BCInstruments(m_site.SiteDir).FindInstrument("Sensor") >= 0);
 
-			m_admin.Get("/admin/DeleteInstrument.aspx");
-			m_admin.PostBack("/admin/DeleteInstrument.aspx", m_admin.RowLink("Sensor", "Select"));
-			Assert.Equal(HttpStatusCode.Found, m_admin.PostBack("/admin/DeleteInstrument.aspx", "", "cmdYes", "Yes").StatusCode);
+			admin.Get("/admin/DeleteInstrument.aspx");
+			admin.PostBack("/admin/DeleteInstrument.aspx", admin.RowLink("Sensor", "Select"));
+			Assert.Equal(HttpStatusCode.Found, admin.PostBack("/admin/DeleteInstrument.aspx", "", "cmdYes", "Yes").StatusCode);
 			Assert.DoesNotContain("Sensor", File.ReadAllText(m_site.ConfigFile("Instruments.xml")));
 			Assert.DoesNotContain("Sensor", File.ReadAllText(m_site.ConfigFile("Instruments-dan.xml")));
 		}

@@ -88,6 +88,16 @@ namespace BrowserClientWeb.Tests
 			new BCUsers(SiteDir).SetUser(sName, sPassword, iRole);
 		}
 
+		/// <summary>
+		/// A new browser signed in as this user; its new session reads the data written before it.
+		/// </summary>
+		public Client SignedIn(string sName, string sPassword)
+		{
+			Client client = new Client(this);
+			client.SignIn(sName, sPassword);
+			return client;
+		}
+
 		public void Dispose()
 		{
 			// start.sh ends nginx and the FastCGI server when it is told to stop

@@ -11,7 +11,6 @@ namespace BrowserClientWeb.Tests
 	public class UserAdminTests : IClassFixture<Site>
 	{
 		private readonly Site m_site;
-		private Client m_admin;
 
 		public UserAdminTests(Site site)
 		{
@@ -19,41 +18,32 @@ namespace BrowserClientWeb.Tests
 			m_site.AddUser("admin", "adminpw", 2);
 		}
 
-		/// <summary>
-		/// Signs an administrator in; a new session reads the users and instruments written before it.
-		/// </summary>
-		private void SignInAdmin()
-		{
-			m_admin = new Client(m_site);
-			m_admin.SignIn("admin", "adminpw");
-		}
-
 		[Fact]
 		public void AddUserRefusesTakenAndPredefinedNames()
 		{
-			SignInAdmin();
-			m_admin.Get("/admin/adduser.aspx");
-			m_admin.PostBack("/admin/adduser.aspx", "", "txtUserName", "newbie", "txtPassword", "newpw", "cbRole", "1", "pbSubmit", "Add user");
-			Assert.Equal("User newbie added successfully.", m_admin.Label("lblStatus"));
+			Client admin = m_site.SignedIn("admin", "adminpw");
+			admin.Get("/admin/adduser.aspx");
+			admin.PostBack("/admin/adduser.aspx", "", "txtUserName", "newbie", "txtPassword", "newpw", "cbRole", "1", "pbSubmit", "Add user");
+			Assert.Equal("User newbie added successfully.", admin.Label("lblStatus"));
 			Assert.Equal("/Default.aspx", new Client(m_site).SignIn("newbie", "newpw"));
 
-			m_admin.PostBack("/admin/adduser.aspx", "", "txtUserName", "newbie", "txtPassword", "pw", "cbRole", "1", "pbSubmit", "Add user");
-			Assert.Contains("The user name already exists", m_admin.Page);
-			m_admin.PostBack("/admin/adduser.aspx", "", "txtUserName", "BrowserClient", "txtPassword", "pw", "cbRole", "2", "pbSubmit", "Add user");
-			Assert.Equal("Cannot add predefined user BrowserClient", m_admin.Label("lblStatus"));
+			admin.PostBack("/admin/adduser.aspx", "", "txtUserName", "newbie", "txtPassword", "pw", "cbRole", "1", "pbSubmit", "Add user");
+			Assert.Contains("The user name already exists", admin.Page);
+			admin.PostBack("/admin/adduser.aspx", "", "txtUserName", "BrowserClient", "txtPassword", "pw", "cbRole", "2", "pbSubmit", "Add user");
+			Assert.Equal("Cannot add predefined user BrowserClient", admin.Label("lblStatus"));
 		}
 
 		[Fact]
 		public void EditUserSavesPasswordAndRole()
 		{
 			m_site.AddUser("edith", "edithpw", 1);
-			SignInAdmin();
-			m_admin.Get("/admin/EditUser.aspx");
-			m_admin.PostBack("/admin/EditUser.aspx", m_admin.RowLink("edith", "Select"));
-			Assert.Contains("value=\"edith\"", m_admin.Page);
-			Assert.Contains("<option selected=\"selected\" value=\"1\">", m_admin.Page);
-			m_admin.PostBack("/admin/EditUser.aspx", "", "txtPassword", "edithnew", "cbRole", "2", "cmdUpdate", "Update");
-			Assert.Contains("<td>edith</td><td>administrator</td>", m_admin.Page);
+			Client admin = m_site.SignedIn("admin", "adminpw");
+			admin.Get("/admin/EditUser.aspx");
+			admin.PostBack("/admin/EditUser.aspx", admin.RowLink("edith", "Select"));
+			Assert.Contains("value=\"edith\"", admin.Page);
+			Assert.Contains("<option selected=\"selected\" value=\"1\">", admin.Page);
+			admin.PostBack("/admin/EditUser.aspx", "", "txtPassword", "edithnew", "cbRole", "2", "cmdUpdate", "Update");
+			Assert.Contains("<td>edith</td><td>administrator</td>", admin.Page);
 
 			Client client = new Client(m_site);
 			Assert.Null(client.SignIn("edith", "edithpw"));
@@ -66,18 +56,18 @@ namespace BrowserClientWeb.Tests
 		{
 			m_site.AddUser("dora", "dorapw", 1);
 			File.WriteAllText(m_site.ConfigFile("Instruments-dora.xml"), "<instruments />");
-			SignInAdmin();
-			m_admin.Get("/admin/DeleteUser.aspx");
-			m_admin.PostBack("/admin/DeleteUser.aspx", m_admin.RowLink("dora", "Select"));
-			Assert.Equal("Are you sure you would like to delete user dora?", m_admin.Label("lblConfirm"));
-			Assert.Equal(HttpStatusCode.Found, m_admin.PostBack("/admin/DeleteUser.aspx", "", "cmdYes", "Yes").StatusCode);
+			Client admin = m_site.SignedIn("admin", "adminpw");
+			admin.Get("/admin/DeleteUser.aspx");
+			admin.PostBack("/admin/DeleteUser.aspx", admin.RowLink("dora", "Select"));
+			Assert.Equal("Are you sure you would like to delete user dora?", admin.Label("lblConfirm"));
+			Assert.Equal(HttpStatusCode.Found, admin.PostBack("/admin/DeleteUser.aspx", "", "cmdYes", "Yes").StatusCode);
 			Assert.DoesNotContain("\"dora\"", File.ReadAllText(m_site.ConfigFile("Users.xml")));
 			Assert.False(File.Exists(m_site.ConfigFile("Instruments-dora.xml")));
 
-			m_admin.Get("/admin/DeleteUser.aspx");
-			m_admin.PostBack("/admin/DeleteUser.aspx", m_admin.RowLink("admin", "Select"));
-			m_admin.PostBack("/admin/DeleteUser.aspx", "", "cmdYes", "Yes");
-			Assert.Equal("Cannot delete the logged on user admin", m_admin.Label("lblStatus"));
+			admin.Get("/admin/DeleteUser.aspx");
+			admin.PostBack("/admin/DeleteUser.aspx", admin.RowLink("admin", "Select"));
+			admin.PostBack("/admin/DeleteUser.aspx", "", "cmdYes", "Yes");
+			Assert.Equal("Cannot delete the logged on user admin", admin.Label("lblStatus"));
 			Assert.Contains("\"admin\"", File.ReadAllText(m_site.ConfigFile("Users.xml")));
 		}
 
@@ -90,21 +80,21 @@ namespace BrowserClientWeb.Tests
 			instruments.SetInstrument("Scope C", "c.local", 7000, 7001);
 			m_site.AddUser("sam", "sampw", 1);
 
-			SignInAdmin();
-			m_admin.Get("/admin/EditUser.aspx");
-			m_admin.PostBack("/admin/EditUser.aspx", m_admin.RowLink("sam", "Instruments"));
-			m_admin.Get("/admin/SelectUserInstrument.aspx");
-			Assert.Equal("Select Instruments For User sam", m_admin.Label("lblTitle"));
-			string sBoxA = Checkbox("Scope A"), sBoxC = Checkbox("Scope C");
-			HttpResponseMessage response = m_admin.PostBack("/admin/SelectUserInstrument.aspx", "", sBoxA, "on", sBoxC, "on", "cmdSave", "Save");
+			Client admin = m_site.SignedIn("admin", "adminpw");
+			admin.Get("/admin/EditUser.aspx");
+			admin.PostBack("/admin/EditUser.aspx", admin.RowLink("sam", "Instruments"));
+			admin.Get("/admin/SelectUserInstrument.aspx");
+			Assert.Equal("Select Instruments For User sam", admin.Label("lblTitle"));
+			string sBoxA = Checkbox(admin, "Scope A"), sBoxC = Checkbox(admin, "Scope C");
+			HttpResponseMessage response = admin.PostBack("/admin/SelectUserInstrument.aspx", "", sBoxA, "on", sBoxC, "on", "cmdSave", "Save");
 			Assert.Equal("/admin/EditUser.aspx", response.Headers.Location.OriginalString);
 			Assert.Equal(new[] { "Scope A", "Scope C" }, Names(new BCUserInstruments(m_site.SiteDir, "sam")));
 			Assert.Contains("<name>Scope C</name>\n<connection>c.local</connection>\n<port>7000</port>\n<liveport>7001</liveport>",
 				File.ReadAllText(m_site.ConfigFile("Instruments-sam.xml")));
 
-			m_admin.Get("/admin/SelectUserInstrument.aspx");
-			Assert.Contains("checked=\"checked\"", m_admin.Row("Scope A"));
-			m_admin.PostBack("/admin/SelectUserInstrument.aspx", "", sBoxC, "on", "cmdSave", "Save");
+			admin.Get("/admin/SelectUserInstrument.aspx");
+			Assert.Contains("checked=\"checked\"", admin.Row("Scope A"));
+			admin.PostBack("/admin/SelectUserInstrument.aspx", "", sBoxC, "on", "cmdSave", "Save");
 			Assert.Equal(new[] { "Scope C" }, Names(new BCUserInstruments(m_site.SiteDir, "sam")));
 		}
 
@@ -139,9 +129,9 @@ namespace BrowserClientWeb.Tests
 			Assert.False(uis.GetInstrument(1).Selected);
 		}
 
-		private string Checkbox(string sInstrument)
+		private static string Checkbox(Client admin, string sInstrument)
 		{
-			return System.Text.RegularExpressions.Regex.Match(m_admin.Row(sInstrument), "name=\"([^\"]*chkSelected)\"").Groups[1].Value;
+			return System.Text.RegularExpressions.Regex.Match(admin.Row(sInstrument), "name=\"([^\"]*chkSelected)\"").Groups[1].Value;
 		}
 
 		private static string[] Names(BCUserInstruments uis)

@@ -21,8 +21,7 @@ namespace BrowserClientWeb.Tests
 		[Fact]
 		public void HeaderGreetsAndSignOutClearsTheLogin()
 		{
-			Client client = new Client(m_site);
-			client.SignIn("hank", "hankpw");
+			Client client = m_site.SignedIn("hank", "hankpw");
 			client.Get("/Default.aspx");
 			Assert.Contains("Welcome, <b>hank</b>", client.Page);
 
@@ -38,14 +37,12 @@ namespace BrowserClientWeb.Tests
 		{
 			string[] adminPages = { "admin/adduser.aspx", "admin/EditUser.aspx", "admin/DeleteUser.aspx",
 				"admin/AddInstrument.aspx", "admin/EditInstrument.aspx", "admin/DeleteInstrument.aspx" };
-			Client admin = new Client(m_site);
-			admin.SignIn("ada", "adapw");
+			Client admin = m_site.SignedIn("ada", "adapw");
 			admin.Get("/Default.aspx");
 			foreach (string sPage in adminPages)
 				Assert.Contains(sPage + "\"", admin.Page);
 
-			Client user = new Client(m_site);
-			user.SignIn("hank", "hankpw");
+			Client user = m_site.SignedIn("hank", "hankpw");
 			user.Get("/Default.aspx");
 			Assert.Contains("ChangePassword.aspx\"", user.Page);
 			Assert.DoesNotContain("admin/", user.Page);
@@ -58,8 +55,7 @@ namespace BrowserClientWeb.Tests
 		[Fact]
 		public void StartPageKeepsASupportedBrowserOnly()
 		{
-			Client ie = new Client(m_site);
-			ie.SignIn("hank", "hankpw");
+			Client ie = m_site.SignedIn("hank", "hankpw");
 			Assert.Equal(HttpStatusCode.OK, ie.Get("/Default.aspx").StatusCode);
 			Assert.Contains("href=\"BrowserClient.aspx\"", ie.Page);
 
@@ -72,8 +68,7 @@ namespace BrowserClientWeb.Tests
 		[Fact]
 		public void NotSupportedPageSaysSo()
 		{
-			Client client = new Client(m_site);
-			client.SignIn("hank", "hankpw");
+			Client client = m_site.SignedIn("hank", "hankpw");
 			client.Get("/NotSupported.aspx");
 			Assert.Contains("browser or operating system is not supported", client.Page);
 		}
@@ -86,8 +81,7 @@ namespace BrowserClientWeb.Tests
 			m_site.AddUser("ivy", "ivypw", 1);
 			new BCUserInstruments(m_site.SiteDir, "ivy").SelectInstrument("O'Brien scope", true);
 
-			Client client = new Client(m_site);
-			client.SignIn("ivy", "ivypw");
+			Client client = m_site.SignedIn("ivy", "ivypw");
 			client.Get("/BrowserClient.aspx");
 			Assert.Contains("codebase=\"BrowserClient.cab\"", client.Page);
 			Assert.Contains("'<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"yes\"?><instruments><instrument><name>O\\'Brien scope</name>"
@@ -95,9 +89,8 @@ namespace BrowserClientWeb.Tests
 			Assert.DoesNotContain("Meter", client.Page);
 			Assert.DoesNotContain("Unable to open instrument XML file", client.Page);
 
-			Client none = new Client(m_site);
 			m_site.AddUser("noel", "noelpw", 1);
-			none.SignIn("noel", "noelpw");
+			Client none = m_site.SignedIn("noel", "noelpw");
 			none.Get("/BrowserClient.aspx");
 			Assert.Contains("Unable to open instrument XML file", none.Page);
 		}
@@ -106,8 +99,7 @@ namespace BrowserClientWeb.Tests
 		public void ChangePasswordChecksOldAndConfirmation()
 		{
 			m_site.AddUser("pat", "oldpw", 1);
-			Client client = new Client(m_site);
-			client.SignIn("pat", "oldpw");
+			Client client = m_site.SignedIn("pat", "oldpw");
 			client.Get("/ChangePassword.aspx");
 			client.PostBack("/ChangePassword.aspx", "", "txtOldPassword", "wrong", "txtNewPassword", "newpw", "txtConfirmPassword", "newpw", "pbSubmit", "Change password");
 			Assert.Contains("The old password is not correct", client.Page);
