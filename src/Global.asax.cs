@@ -56,6 +56,12 @@ namespace BrowserClientWeb
 
 				// See if the user is valid
 				usBCUsers = (BCUsers) Context.Cache["BCUsers"];
+				// After a restart this request comes before any Session_Start
+				if (usBCUsers == null)
+				{
+					usBCUsers = new BCUsers(Context.Request.PhysicalApplicationPath);
+					Context.Cache["BCUsers"] = usBCUsers;
+				}
 				sRoles = usBCUsers.GetUserRoles(Context.User.Identity.Name);
 
 				// Authenticate the user to these roles

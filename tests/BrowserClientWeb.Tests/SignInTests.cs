@@ -1,3 +1,4 @@
+using System.IO;
 using System.Net;
 using Xunit;
 
@@ -25,6 +26,11 @@ namespace BrowserClientWeb.Tests
 			Assert.Equal("/Default.aspx", client.SignIn("BrowserClient", "BrowserClient"));
 			Assert.Equal(HttpStatusCode.OK, client.Get("/Default.aspx").StatusCode);
 			Assert.Contains("Welcome, <b>BrowserClient</b>", client.Page);
+
+			// The sign-in outlives a restart of the site
+			File.SetLastWriteTime(m_site.SiteDir + "Web.config", System.DateTime.Now);
+			System.Threading.Thread.Sleep(2000);
+			Assert.Equal(HttpStatusCode.OK, client.Get("/Default.aspx").StatusCode);
 		}
 
 		[Fact]
