@@ -155,7 +155,8 @@ namespace BrowserClientWeb
 
 			try
 			{
-				XmlTextWriter xWriter = new XmlTextWriter(sFilename , System.Text.Encoding.UTF8);		// stream to write to
+				MemoryStream msUsers = new MemoryStream();
+				XmlTextWriter xWriter = new XmlTextWriter(msUsers, System.Text.Encoding.UTF8);		// stream to write to
 				xWriter.WriteStartDocument(true);
 				xWriter.WriteWhitespace(XML_CR);
 
@@ -193,6 +194,7 @@ namespace BrowserClientWeb
 				xWriter.WriteEndDocument();
 
 				xWriter.Close();
+				File.WriteAllBytes(sFilename, msUsers.ToArray());
 			}
 			catch
 			{
@@ -214,11 +216,12 @@ namespace BrowserClientWeb
 
 			// save the last element encountered
 			string sLastElement="";
+			XmlTextReader reader = null;
 
 			try
 			{
 				// Create a new xml reader
-				XmlTextReader reader = new XmlTextReader(sFilename);
+				reader = new XmlTextReader(sFilename);
 				reader.XmlResolver = null;
 				reader.WhitespaceHandling = WhitespaceHandling.None;		// Remove the Whitespace
 
@@ -272,12 +275,10 @@ namespace BrowserClientWeb
 							break;						
 					} // switch  
 				} // while   
-
-				// Close the xml reader
-				reader.Close(); 
 			}
 			catch (XmlException)
 			{
+				m_bUsersLoaded = false;
 				return false;
 			}
 			catch (FileNotFoundException)
@@ -287,7 +288,14 @@ namespace BrowserClientWeb
 			}
 			catch (Exception)
 			{
+				m_bUsersLoaded = false;
 				return false;
+			}
+			finally
+			{
+				// Close the xml reader
+				if (reader != null)
+					reader.Close();
 			}
 
 			return true;
@@ -365,8 +373,8 @@ namespace BrowserClientWeb
 
 		public bool ValidateUser(string sUsername, string sPassword, string sPage)
 		{
-			if (!m_bUsersLoaded)
-				ReadUsers();
+			if (!m_bUsersLoaded && !ReadUsers())
+				return false;
 
 			// When no users are defined; use default user/password to authenticate.
 			if (numUsers() == 0 && sUsername == DEFAULT_USERNAME && sPassword == DEFAULT_USERNAME)
@@ -409,8 +417,8 @@ namespace BrowserClientWeb
 
 		public bool SetUser(string sUsername, string sPassword, int iRole)
 		{
-			if (!m_bUsersLoaded)
-				ReadUsers();
+			if (!m_bUsersLoaded && !ReadUsers())
+				return false;
 
 			BCUserInfo ui;
 			int iIndex = FindUser(sUsername);
@@ -456,14 +464,9 @@ namespace BrowserClientWeb
 
 		public bool DeleteUser(string sUserName)
 		{
-			if (!m_bUsersLoaded)
-				ReadUsers();
+			if (!m_bUsersLoaded && !ReadUsers())
+				return false;
 
-            // Remove the user's instrument file
-            string sFilename = BCUserInstruments.GetInstrumentFilename(m_sAppPath, sUserName);
-            FileInfo fileInfo = new FileInfo(sFilename);
-            fileInfo.Delete();
-            
 			int iLocation = FindUser(sUserName);
 			if (iLocation >= 0)
 			{
@@ -471,7 +474,13 @@ namespace BrowserClientWeb
 				m_arrUsers.RemoveAt(iLocation);
 
                 if (WriteUsers())
+                {
+                    // Remove the user's instrument file
+                    string sFilename = BCUserInstruments.GetInstrumentFilename(m_sAppPath, sUserName);
+                    FileInfo fileInfo = new FileInfo(sFilename);
+                    fileInfo.Delete();
                     return true;
+                }
 				else
 				{
 					m_arrUsers.Add(ui);

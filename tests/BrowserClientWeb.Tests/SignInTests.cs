@@ -48,6 +48,17 @@ namespace BrowserClientWeb.Tests
 			Assert.True(new BCUsers(sApp).ValidateUser("BrowserClient", "BrowserClient", "/admin/EditUser.aspx"));
 			new BCUsers(sApp).SetUser("ann", "annpw", 1);
 			Assert.False(new BCUsers(sApp).ValidateUser("BrowserClient", "BrowserClient", ""));
+
+			// A users file that can't be read is no empty list, and is not written over
+			string sBroken = Site.NewAppDir() + "Config/Users.xml";
+			File.WriteAllText(sBroken, "<users><user name=\"ann\"><password>x</password><role>admin</role></user></users>");
+			BCUsers broken = new BCUsers(sBroken.Replace("Config/Users.xml", ""));
+			Assert.False(broken.ValidateUser("BrowserClient", "BrowserClient", ""));
+			Assert.False(broken.SetUser("bob", "pw", 1));
+			Assert.Contains("ann", File.ReadAllText(sBroken));
+			// Once the file is mended, it is read again
+			File.WriteAllText(sBroken, "<users />");
+			Assert.True(broken.ValidateUser("BrowserClient", "BrowserClient", ""));
 		}
 
 		[Fact]
