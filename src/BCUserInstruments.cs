@@ -37,7 +37,8 @@ namespace BrowserClientWeb
 			{
 				
 				BCUserInstrumentInfo instrument;
-				XmlTextWriter writer = new XmlTextWriter( sXMLInstrumentFile, System.Text.Encoding.UTF8 );
+				System.IO.MemoryStream msInstruments = new System.IO.MemoryStream();
+				XmlTextWriter writer = new XmlTextWriter( msInstruments, System.Text.Encoding.UTF8 );
 				writer.WriteStartDocument( true );
 				writer.WriteWhitespace( "\n" );
 				writer.WriteStartElement( XML_INSTRUMENTS );
@@ -57,6 +58,7 @@ namespace BrowserClientWeb
 				writer.WriteWhitespace( "\n" );
 				writer.WriteEndDocument();
 				writer.Close();
+				System.IO.File.WriteAllBytes( sXMLInstrumentFile, msInstruments.ToArray() );
 			}
 			catch
 			{
@@ -120,7 +122,7 @@ namespace BrowserClientWeb
 			if( iIndex >= 0 )
 			{
 				instrument = (BCUserInstrumentInfo) m_arrInstruments[ iIndex ];
-				BCInstrumentInfo old = new BCInstrumentInfo( instrument );
+				BCUserInstrumentInfo old = new BCUserInstrumentInfo( instrument );
 				instrument.Selected = bSelect;
 				// The change is applied before writing so the file reflects it. On failure, the
 				// slot gets the copy taken beforehand.
@@ -143,7 +145,7 @@ namespace BrowserClientWeb
 			if( iIndex >= 0 )
 			{
 				instrument = (BCUserInstrumentInfo) m_arrInstruments[ iIndex ];
-				BCInstrumentInfo old = new BCInstrumentInfo( instrument );
+				BCUserInstrumentInfo old = new BCUserInstrumentInfo( instrument );
 				if( WriteInstruments() )
 					return true;
 				m_arrInstruments[ iIndex ] = old;

@@ -134,7 +134,8 @@ namespace BrowserClientWeb
 
 			try
 			{
-				XmlTextWriter xWriter = new XmlTextWriter(m_sXMLInstrumentFile , System.Text.Encoding.UTF8);		// stream to write to
+				MemoryStream msInstruments = new MemoryStream();
+				XmlTextWriter xWriter = new XmlTextWriter(msInstruments, System.Text.Encoding.UTF8);		// stream to write to
 				xWriter.WriteStartDocument(true);
 				xWriter.WriteWhitespace(XML_CR);
 
@@ -160,6 +161,7 @@ namespace BrowserClientWeb
 				xWriter.WriteEndDocument();
 
 				xWriter.Close();
+				File.WriteAllBytes(m_sXMLInstrumentFile, msInstruments.ToArray());
 			}
 			catch
 			{
@@ -242,12 +244,12 @@ namespace BrowserClientWeb
 					ii.Port = iPort;
 					ii.LivePort = iLivePort;
 					arrInstruments.Add(ii);
-					// Reload this space
-					sName = "";
-					sAddress = "";
-					iPort = 0;
-					iLivePort = 0;
 				}
+				// Reload this space
+				sName = "";
+				sAddress = "";
+				iPort = 0;
+				iLivePort = 0;
 			}
 			}
 			catch (XmlException)

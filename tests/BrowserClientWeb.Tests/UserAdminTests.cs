@@ -127,6 +127,12 @@ namespace BrowserClientWeb.Tests
 			Assert.Equal(new[] { "Scope" }, Names(uis));
 			Assert.Equal("new.local", uis.GetInstrument(0).Address);
 			Assert.False(uis.GetInstrument(1).Selected);
+
+			// A user file that can't be written leaves the list as it was
+			Directory.CreateDirectory(sApp + "Config/Instruments-bob.xml");
+			BCUserInstruments bob = new BCUserInstruments(sApp, "bob");
+			Assert.False(bob.SelectInstrument("Scope", true));
+			Assert.False(bob.GetInstrument(0).Selected);
 		}
 
 		private static string Checkbox(Client admin, string sInstrument)
