@@ -12,7 +12,7 @@ namespace BrowserClientWeb.admin
 	//	This page is shown when a user with relevant permissions wants
 	//	to set the instruments that are available to the selected user.
 	//
-	//	The calling page sets a user name in the context cache before redirecting
+	//	The calling page sets a user name in the session before redirecting
 	//	to this page.
 	//
 	//	The user instrument list is loaded, and is set after the user is asked to
@@ -48,10 +48,10 @@ namespace BrowserClientWeb.admin
 		//-----------------------------------------------------
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			string sUserName = (string)Context.Cache["BCSelectedUserName"];
+			string sUserName = (string)Context.Session["BCSelectedUserName"];
 			// The name is read on every request, postbacks included, so the save handler has a
 			// user instruments object to work with.
-			if (sUserName != "")
+			if (!String.IsNullOrEmpty(sUserName))
 			{
 				// Rebuilt on each request from the application's physical path and the selected
 				// user name.

@@ -85,10 +85,16 @@ namespace BrowserClientWeb.Tests
 			admin.PostBack("/admin/EditUser.aspx", admin.RowLink("sam", "Instruments"));
 			admin.Get("/admin/SelectUserInstrument.aspx");
 			Assert.Equal("Select Instruments For User sam", admin.Label("lblTitle"));
+			// Another administrator picking another user meanwhile changes nothing here
+			m_site.AddUser("tess", "tesspw", 1);
+			Client other = m_site.SignedIn("admin", "adminpw");
+			other.Get("/admin/EditUser.aspx");
+			other.PostBack("/admin/EditUser.aspx", other.RowLink("tess", "Instruments"));
 			string sBoxA = Checkbox(admin, "Scope A"), sBoxC = Checkbox(admin, "Scope C");
 			HttpResponseMessage response = admin.PostBack("/admin/SelectUserInstrument.aspx", "", sBoxA, "on", sBoxC, "on", "cmdSave", "Save");
 			Assert.Equal("/admin/EditUser.aspx", response.Headers.Location.OriginalString);
 			Assert.Equal(new[] { "Scope A", "Scope C" }, Names(new BCUserInstruments(m_site.SiteDir, "sam")));
+			Assert.False(File.Exists(m_site.ConfigFile("Instruments-tess.xml")));
 			Assert.Contains("<name>Scope C</name>\n<connection>c.local</connection>\n<port>7000</port>\n<liveport>7001</liveport>",
 				File.ReadAllText(m_site.ConfigFile("Instruments-sam.xml")));
 

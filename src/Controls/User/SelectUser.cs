@@ -91,10 +91,9 @@ namespace BrowserClientWeb.Controls.User
 					m_sUser = e.Item.Cells[COLUMN_USER].Text;
 					ViewState["SelectedUser"] = m_sUser;
 
-					// The chosen name is passed to the next page through the application-wide
-					// cache, so it is shared by all users and concurrent admins overwrite each
-					// other.
-					this.Context.Cache["BCSelectedUserName"] = m_sUser;
+					// The chosen name is passed to the next page through this administrator's
+					// session.
+					this.Context.Session["BCSelectedUserName"] = m_sUser;
 
 					// The redirect ends the response, so the break after it is not reached.
 					Response.Redirect("SelectUserInstrument.aspx");
