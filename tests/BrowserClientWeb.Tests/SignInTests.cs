@@ -50,9 +50,10 @@ namespace BrowserClientWeb.Tests
 			Assert.False(new BCUsers(sApp).ValidateUser("BrowserClient", "BrowserClient", ""));
 
 			// A users file that can't be read is no empty list, and is not written over
-			string sBroken = Site.NewAppDir() + "Config/Users.xml";
+			string sBrokenApp = Site.NewAppDir();
+			string sBroken = sBrokenApp + "Config/Users.xml";
 			File.WriteAllText(sBroken, "<users><user name=\"ann\"><password>x</password><role>admin</role></user></users>");
-			BCUsers broken = new BCUsers(sBroken.Replace("Config/Users.xml", ""));
+			BCUsers broken = new BCUsers(sBrokenApp);
 			Assert.False(broken.ValidateUser("BrowserClient", "BrowserClient", ""));
 			Assert.False(broken.SetUser("bob", "pw", 1));
 			Assert.Contains("ann", File.ReadAllText(sBroken));
