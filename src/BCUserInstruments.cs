@@ -40,9 +40,9 @@ namespace BrowserClientWeb
 				System.IO.MemoryStream msInstruments = new System.IO.MemoryStream();
 				XmlTextWriter writer = new XmlTextWriter( msInstruments, System.Text.Encoding.UTF8 );
 				writer.WriteStartDocument( true );
-				writer.WriteWhitespace( "\n" );
+				writer.WriteWhitespace( XML_CR );
 				writer.WriteStartElement( XML_INSTRUMENTS );
-				writer.WriteWhitespace( "\n" );
+				writer.WriteWhitespace( XML_CR );
 
 				// Only selected entries are written. On reading, they are matched back to the
 				// shared list by Name.
@@ -55,7 +55,7 @@ namespace BrowserClientWeb
 					}
 				}
 				writer.WriteEndElement();
-				writer.WriteWhitespace( "\n" );
+				writer.WriteWhitespace( XML_CR );
 				writer.WriteEndDocument();
 				writer.Close();
 				System.IO.File.WriteAllBytes( sXMLInstrumentFile, msInstruments.ToArray() );
@@ -83,7 +83,7 @@ namespace BrowserClientWeb
 				return bRetVal;
 			// This result is not checked, so the method still returns true once the shared list
 			// has loaded.
-			bRetVal = ReadInstruments( sUserXMLInstrumentFile, arrUserInstruments );
+			ReadInstruments( sUserXMLInstrumentFile, arrUserInstruments );
 			foreach( BCUserInstrumentInfo userInfo in arrUserInstruments )
 			{
 				foreach( BCUserInstrumentInfo info in m_arrInstruments )
@@ -101,9 +101,8 @@ namespace BrowserClientWeb
 		}
 		public static string GetInstrumentFilename( string sAppPath, string sUserName )
 		{
-			string sRetVal = sAppPath + XML_INSTRUMENT_FILENAME + XML_FILENAME_DELIMETER
+			return sAppPath + XML_INSTRUMENT_FILENAME + XML_FILENAME_DELIMETER
 				+ sUserName + XML_FILENAME_EXTENSION;
-			return sRetVal;
 		}
 		public BCUserInstrumentInfo GetInstrument( int iIndex )
 		{
@@ -165,7 +164,6 @@ namespace BrowserClientWeb
 			if( iIndex >= 0 )
 			{
 				userInstrument = (BCUserInstrumentInfo) m_arrInstruments[ iIndex ];
-				BCInstrumentInfo tinst = new BCInstrumentInfo( userInstrument );
 				// The entry is removed before writing so the file omits it. On failure, it is
 				// re-added at the end of the list, not at its old index.
 				m_arrInstruments.RemoveAt( iIndex );
