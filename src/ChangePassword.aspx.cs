@@ -63,7 +63,6 @@ namespace BrowserClientWeb
 				return;
 
 			string sUsername = Context.User.Identity.Name;
-			string sOldPassword = txtOldPassword.Text;
 			string sNewPassword = txtNewPassword.Text;
 
 			int iUserIndex = -1;

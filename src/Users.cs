@@ -109,8 +109,7 @@ namespace BrowserClientWeb
                     {
                         roles.Add(ROLE_USER);
                     }
-                    string[] returnedRoles = (string[])roles.ToArray(typeof(string));
-                    return returnedRoles;
+                    return (string[])roles.ToArray(typeof(string));
                 
             }
 		}

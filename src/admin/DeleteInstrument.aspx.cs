@@ -79,7 +79,6 @@ namespace BrowserClientWeb.admin
 		{
 			// This is the name saved when the confirmation panel was shown.
 			string sName = (string)ViewState["SelectedInstrument"];
-			int iPort = SelectInstrument.SelectedItem;
 			bool bDeleted = false;
 			lblStatus.Text = "";
 			BCInstruments bcInstruments = (BCInstruments)Context.Cache["BCInstruments"];

@@ -79,7 +79,6 @@ namespace BrowserClientWeb.admin
 		private void cmdYes_Click(object sender, System.EventArgs e)
 		{
 			string sName = (string)ViewState["SelectedUser"];
-			int iPort = SelectUser.SelectedItem;
 			bool bDeleted = false;
 			lblStatus.Text = "";
 			BCUsers bcUsers = (BCUsers)Context.Cache["BCUsers"];

@@ -84,10 +84,6 @@ namespace BrowserClientWeb.Controls.User
 			switch (sCommand)
 			{
 				case "Instruments":
-					BCUsers bcUsers = (BCUsers) this.Context.Cache["BCUsers"];
-
-					// The row index and user list are fetched but not used by this branch.
-					int iRow = e.Item.ItemIndex;
 					m_sUser = e.Item.Cells[COLUMN_USER].Text;
 					ViewState["SelectedUser"] = m_sUser;
 
