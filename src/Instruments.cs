@@ -191,13 +191,13 @@ namespace BrowserClientWeb
 			doc.Load(sXmlFile);
 
 			// begin processing each Instrument element
-			foreach (XmlNode nTmpInstrumentList in doc.GetElementsByTagName(XML_INSTRUMENT))
+			foreach (XmlNode nInstrument in doc.GetElementsByTagName(XML_INSTRUMENT))
 			{
 				// Process each element in the Instrument
 				// This iterates over the Instrument fields;stepping
 				// through the list of them until all are done
 
-				foreach (XmlNode nTmpNode in nTmpInstrumentList.ChildNodes)
+				foreach (XmlNode nTmpNode in nInstrument.ChildNodes)
 				{
 					if (nTmpNode.Name == XML_NAME)
 					{

@@ -35,7 +35,7 @@ namespace BrowserClientWeb.Controls.User
 
 				// The role check is separate from the default-user check, so a predefined
 				// administrator still sees the admin panel.
-				if (this.Context.User.IsInRole("administrator"))
+				if (this.Context.User.IsInRole(BCUserInfo.ROLE_ADMINISTRATOR))
 				{
 					pnlAdmin.Visible = true;
 				}
