@@ -5,7 +5,7 @@ using Xunit;
 namespace BrowserClientWeb.Tests
 {
 	/// <summary>
-	/// Jobs 11 to 13: adding, editing and deleting instruments.
+	/// Adding, editing and deleting instruments.
 	/// </summary>
 	public class InstrumentAdminTests : IClassFixture<Site>
 	{

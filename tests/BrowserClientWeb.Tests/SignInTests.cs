@@ -5,7 +5,7 @@ using Xunit;
 namespace BrowserClientWeb.Tests
 {
 	/// <summary>
-	/// Job 1: signing in. This site never gets a user, so the built-in name stays valid.
+	/// Signing in. This site never gets a user, so the built-in name stays valid.
 	/// </summary>
 	public class SignInTests : IClassFixture<Site>
 	{

@@ -6,7 +6,7 @@ using Xunit;
 namespace BrowserClientWeb.Tests
 {
 	/// <summary>
-	/// Jobs 7 to 10: adding, editing and deleting users, and assigning instruments to them.
+	/// Adding, editing and deleting users, and assigning instruments to them.
 	/// </summary>
 	public class UserAdminTests : IClassFixture<Site>
 	{

@@ -5,7 +5,7 @@ using Xunit;
 namespace BrowserClientWeb.Tests
 {
 	/// <summary>
-	/// Jobs 2 to 6 and 14: the header, the menu, the start page, the client page, changing the password.
+	/// The header, the menu, the start page, the not supported page, the client page, changing the password.
 	/// </summary>
 	public class UserPagesTests : IClassFixture<Site>
 	{
